@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class SetText : MonoBehaviour
+{
+	// Shows the text on this object's TextMesh.
+	public void prefInterface(string text)
+	{
+		GetComponent<TextMesh>().text = text;
+	}
+}

@@ -1,0 +1,116 @@
+using UnityEngine;
+using Xunit;
+
+// Touches and clicks on the things of view 0, and the cat.
+public class TouchTests : SceneTest
+{
+	[Fact]
+	public void TouchStartReachesPlayOnClickOnlyInItsOwnView()
+	{
+		Build();
+		Touch("touch_start", 384, 515);
+		Assert.EndsWith("playing Open", Line("PlayOnClick"));
+		Assert.EndsWith("particles playing", Line("PlayOnClickSmoke"));
+		Assert.EndsWith("particles 1", Line("PlayOnClickSparks"));
+		Assert.EndsWith("playing Asteroid_Animation", Line("Asteroid"));
+		Assert.Contains("renderer off", Line("PlayOnClickCover"));
+		Swipe("left");
+		Host.Run(3);
+		Assert.Contains("renderer on", Line("PlayOnClickCover"));
+		GameObject.Find("PlayOnClick").GetComponent<PlayOnClick>().TriggerEvent();
+		Host.Frame(1 / 30f);
+		Assert.DoesNotContain("playing", Line("PlayOnClick"));
+	}
+
+	[Fact]
+	public void TouchStartTogglesTheSwitchAfterItsLockout()
+	{
+		Build();
+		Assert.Null(Line("Lamp0"));
+		Touch("touch_start", 384, 342);
+		Assert.NotNull(Line("Lamp0"));
+		Assert.EndsWith("(Glow)", Line("LampShade0"));
+		Touch("touch_start", 384, 342);
+		Assert.NotNull(Line("Lamp0"));
+		Host.Run(0.5f);
+		Touch("touch_start", 384, 342);
+		Assert.Null(Line("Lamp1"));
+		Assert.EndsWith("(Dark)", Line("LampShade1"));
+	}
+
+	[Fact]
+	public void TouchStartFlushesThePaletteRedThenBack()
+	{
+		Build();
+		Touch("touch_start", 96, 342);
+		Assert.Contains("_Color=RGBA(0.500, 1.000, 1.000", RunUntil("ColorPool5", "RGBA(0.500", 5));
+		Assert.Contains("_Color=RGBA(1.000, 1.000, 1.000", RunUntil("ColorPool5", "RGBA(1.000", 5));
+	}
+
+	[Fact]
+	public void AClickWithinTenUnitsRemovesWhatItHits()
+	{
+		Build();
+		Click(110, 573);
+		Assert.Null(Line("Bubble"));
+		Click(384, 285);
+		Assert.NotNull(Line("PlayOnClick"));
+		Assert.Equal(0, Host.errors);
+	}
+
+	[Fact]
+	public void ATouchSendsTheBirdToTheCameraAndAWallTurnsItAround()
+	{
+		Build();
+		GameObject bird = GameObject.Find("MoveToTarget");
+		Touch("touch_start", 240, 100);
+		Assert.Contains("animator [Action]", Line("MoveToTarget"));
+		Host.Run(3);
+		Assert.True(bird.transform.forward.z < -0.9f);
+		Host.Run(3);
+		Assert.Contains("animator []", Line("MoveToTarget"));
+		Vector3 before = bird.transform.forward;
+		bird.transform.position = GameObject.Find("Wall").transform.position;
+		Host.Frame(1 / 30f);
+		Assert.True(Vector3.Angle(before, bird.transform.forward) > 100);
+	}
+
+	[Fact]
+	public void TheCatDrinksAtItsBowlThenComesBack()
+	{
+		Build();
+		Send("{\"eventName\":\"cat_drinking\"}");
+		Assert.Contains("animator [walk]", Line("CharaBrain"));
+		Assert.Contains("animator [drink]", RunUntil("CharaBrain", "[drink]", 5));
+		Assert.True(Vector3.Distance(GameObject.Find("CharaBrain").transform.position, new Vector3(-4, 0, 3)) < 0.1f);
+		Host.Run(5);
+		Assert.StartsWith("CharaBrain pos (-2.50, 0.00, 0.00)", Line("CharaBrain"));
+	}
+
+	[Fact]
+	public void RepeatedDoubleTouchesMakeTheCatAttackWithClosedIrises()
+	{
+		Build();
+		Touch("touch_double", 240, 100);
+		Assert.Contains("_Scale=12.00", Line("CatEye0"));
+		Assert.DoesNotContain("[attack]", Line("CharaBrain"));
+		for (int i = 0; i < 4; i++)
+			Touch("touch_double", 240, 100);
+		Host.Frame(1 / 30f);
+		Assert.Contains("animator [attack]", Line("CharaBrain"));
+		Assert.Contains("_Scale=1.50", Line("CatEye1"));
+		Assert.Contains("_Scale=60.00", RunUntil("CatEye1", "_Scale=60.00", 5));
+	}
+
+	[Fact]
+	public void TheCatSleepsWhenLeftAloneAndWakesOnAnEvent()
+	{
+		Build();
+		Assert.Contains("animator [sleep]", RunUntil("CharaBrain", "[sleep]", 40));
+		Assert.EndsWith("particles playing", RunUntil("CatSleep", "particles playing", 2));
+		Send("{\"eventName\":\"cat_stand\"}");
+		Assert.Contains("animator [wakeup]", Line("CharaBrain"));
+		Assert.DoesNotContain("playing", Line("CatSleep"));
+		Assert.Contains("animator [stand]", RunUntil("CharaBrain", "[stand]", 6));
+	}
+}
