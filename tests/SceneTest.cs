@@ -20,7 +20,7 @@ public abstract class SceneTest
 		PlayerPrefs.SetString("wallpaper_ambient", "1");
 		for (int i = 0; i < settings.Length; i += 2)
 			PlayerPrefs.SetString(settings[i], settings[i + 1]);
-		Scene.Build(PlayerPrefs.HasKey("test"));
+		Scene.Build(false);
 		Host.Run(2);
 	}
 

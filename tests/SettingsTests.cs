@@ -58,7 +58,9 @@ public class SettingsTests : SceneTest
 	[Fact]
 	public void TheTestButtonsDispatchTheirEvents()
 	{
-		Build("test", "true");
+		PlayerPrefs.SetString("wallpaper_ambient", "1");
+		Scene.Build(true);
+		Host.Run(2);
 		Click(50, 800 - 88 - 100 - 25);
 		Host.Run(3);
 		Assert.StartsWith("CameraRig pos (10.00, 2.00, -12.00)", Line("CameraRig"));

@@ -1,7 +1,9 @@
+using System;
 using UnityEngine;
 using Xunit;
 
-// The camera between the skateboard views, and what each view's skateboard plays.
+// The camera between the skateboard views, what each view's skateboard plays, and what moves
+// on its own.
 public class ViewTests : SceneTest
 {
 	[Fact]
@@ -64,6 +66,8 @@ public class ViewTests : SceneTest
 		Click(240, 285);
 		Assert.EndsWith("playing Ollie", Line("SkateAnimation0"));
 		Host.Run(1.5f);
+		Touch("touch_start", 330, 750);
+		Assert.DoesNotContain("playing", Line("SkateAnimation0"));
 		Touch("touch_start", 430, 750);
 		Assert.Matches("playing Rampe[123]$", Line("SkateAnimation0"));
 	}
@@ -76,5 +80,28 @@ public class ViewTests : SceneTest
 		Host.Tilt(0.6f, 0.6f);
 		Host.Run(3);
 		Assert.StartsWith("CameraGyro pos (0.50, 2.50, -12.00)", Line("CameraGyro"));
+	}
+
+	[Fact]
+	public void TheClockAndTheFollowersTrackWhatTheyFollow()
+	{
+		Build();
+		Quaternion eye = GameObject.Find("CatEye0").transform.localRotation;
+		Assert.True(Quaternion.Angle(eye, GameObject.Find("EyeConstraint").transform.localRotation) < 5);
+		Send("{\"eventName\":\"cat_drinking\"}");
+		Host.Run(1);
+		Assert.Equal(GameObject.Find("CharaBrain").transform.position.ToString(), GameObject.Find("PositionConstrain").transform.position.ToString());
+		DateTime now = DateTime.Now;
+		Host.Frame(1 / 30f);
+		Assert.InRange(GameObject.Find("ClockMinutes").transform.localRotation.eulerAngles.y, now.Minute * 6 - 0.1f, now.Minute * 6 + 6.1f);
+		Transform fan = GameObject.Find("Rotate").transform, sign = GameObject.Find("RotateAnimation").transform;
+		Quaternion fanBefore = fan.rotation, signBefore = sign.rotation;
+		Host.Run(1);
+		Assert.InRange(Quaternion.Angle(fanBefore, fan.rotation), 9.9f, 10.1f);
+		Assert.InRange(Quaternion.Angle(signBefore, sign.rotation), 19.9f, 20.1f);
+		Swipe("left");
+		signBefore = sign.rotation;
+		Host.Frame(1 / 30f);
+		Assert.True(Quaternion.Angle(signBefore, sign.rotation) > 3);
 	}
 }
