@@ -94,8 +94,7 @@ namespace UnityEngine
 				}
 			RaycastHit hit;
 			if (Input.mouseDown && Camera.main != null && Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit, float.PositiveInfinity))
-				foreach (Component c in hit.collider.gameObject.components.ToArray())
-					if (c is MonoBehaviour && Live((MonoBehaviour)c)) Call(c, "OnMouseDown");
+				SendTo(hit.collider.gameObject, "OnMouseDown");
 			Send("Update");
 			foreach (Coroutine c in coroutines.ToArray())
 				if (c.frame < Time.frameCount && (!c.owner || !c.owner.gameObject.activeInHierarchy || !Step(c)))
@@ -196,17 +195,18 @@ namespace UnityEngine
 					if (!all[i].Overlaps(all[j])) continue;
 					now.Add((all[i], all[j]));
 					if (touching.Contains((all[i], all[j]))) continue;
-					Touched(all[i], all[j]);
-					Touched(all[j], all[i]);
+					SendTo(all[i].gameObject, "OnCollisionEnter", new Collision { gameObject = all[j].gameObject });
+					SendTo(all[j].gameObject, "OnCollisionEnter", new Collision { gameObject = all[i].gameObject });
 				}
 			touching.Clear();
 			touching.UnionWith(now);
 		}
 
-		private static void Touched(Collider self, Collider other)
+		// A message to the live scripts of one object, as Unity sends its input and physics messages.
+		private static void SendTo(GameObject go, string message, params object[] args)
 		{
-			foreach (Component c in self.gameObject.components.ToArray())
-				if (c is MonoBehaviour && Live((MonoBehaviour)c)) Call(c, "OnCollisionEnter", new Collision { gameObject = other.gameObject });
+			foreach (Component c in go.components.ToArray())
+				if (c is MonoBehaviour && Live((MonoBehaviour)c)) Call(c, message, (object[])args.Clone());
 		}
 	}
 }
