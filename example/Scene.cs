@@ -140,6 +140,8 @@ public static class Scene
 		play.stuffToDisappear = Thing("PlayOnClickCover", new Vector3(0, 0.5f, 0), chest.transform, 1);
 		ColorChangeCtrl colors = Thing("ColorChangeCtrl", new Vector3(-2.5f, 3, 0), null, 1).AddComponent<ColorChangeCtrl>();
 		colors.objectPool = Things("ColorPool", 6, colors.transform, 1);
+		foreach (GameObject pooled in colors.objectPool)
+			pooled.renderer.sharedMaterial.color = new Color(0.2f, 0.2f, 0.2f);
 		colors.redDelta = 0.5f;
 		GameObject lever = Thing("SwitchPusher", new Vector3(2.5f, 3, 0), null, 1);
 		lever.AddComponent<BoxCollider>();

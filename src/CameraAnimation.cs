@@ -366,6 +366,11 @@ public class CameraAnimation : MonoBehaviour
     {
         this.useGyroscope = bool_;
         this.restartCamera();
+        if (this.useGyroscope)
+        {
+            this.currentGyroscopeForce = this.gyroscopeForcesList[this.currentCheckpointIndex];
+            this.currentGyroscopeMarge = this.gyroscopeMargesList[this.currentCheckpointIndex];
+        }
     }
 
     private void SendTouchXY(EventBase e)

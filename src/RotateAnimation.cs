@@ -53,9 +53,9 @@ public class RotateAnimation : MonoBehaviour
 		if (swipeIsAllow) {
 			
 			if (SwipeDirection == "right" && SwipeVelocity < 1) {
-				SwipeVelocity += Time.deltaTime * 5;
+				SwipeVelocity = Mathf.Min (SwipeVelocity + Time.deltaTime * 5, 1);
 			} else if (SwipeDirection == "left" && SwipeVelocity > 1) {
-				SwipeVelocity -= Time.deltaTime * 5;
+				SwipeVelocity = Mathf.Max (SwipeVelocity - Time.deltaTime * 5, 1);
 			} else if (!string.IsNullOrEmpty (SwipeDirection) && SwipeVelocity == 1) {
 				SwipeDirection=null;
 			}

@@ -31,9 +31,11 @@ public abstract class SceneTest
 		Host.Frame(1 / 30f);
 	}
 
+	// A swipe with the velocity's sign as the phone sends it, as in the README.
 	protected static void Swipe(string side)
 	{
-		Send("{\"eventName\":\"swipe\",\"eventParam\":{\"Velocity\":-9721.7744140625,\"Side\":\"" + side + "\"}}");
+		string velocity = side == "left" ? "-9721.77" : "9721.77";
+		Send("{\"eventName\":\"swipe\",\"eventParam\":{\"Velocity\":" + velocity + ",\"Side\":\"" + side + "\"}}");
 	}
 
 	// A touch at a screen point, origin top left, as the phone sends it.

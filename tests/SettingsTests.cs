@@ -61,6 +61,8 @@ public class SettingsTests : SceneTest
 		PlayerPrefs.SetString("wallpaper_ambient", "1");
 		Scene.Build(true);
 		Host.Run(2);
+		foreach (string button in new[] { "PLAY PLAYER PREF", "swipe RIGHT", "swipe Left", "swipe down", "double touch", "touch start" })
+			Assert.Matches("GUI button .*\"" + button + "\"", Host.Picture());
 		Click(50, 800 - 88 - 100 - 25);
 		Host.Run(3);
 		Assert.StartsWith("CameraRig pos (10.00, 2.00, -12.00)", Line("CameraRig"));

@@ -43,8 +43,8 @@ public class TouchTests : SceneTest
 	{
 		Build();
 		Touch("touch_start", 96, 342);
-		Assert.Contains("_Color=RGBA(0.500, 1.000, 1.000", RunUntil("ColorPool5", "RGBA(0.500", 5));
-		Assert.Contains("_Color=RGBA(1.000, 1.000, 1.000", RunUntil("ColorPool5", "RGBA(1.000", 5));
+		Assert.Contains("_Color=RGBA(0.500, 0.200, 0.200", RunUntil("ColorPool5", "RGBA(0.500", 5));
+		Assert.Contains("_Color=RGBA(0.200, 0.200, 0.200", RunUntil("ColorPool5", "RGBA(0.200", 5));
 	}
 
 	[Fact]

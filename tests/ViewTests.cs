@@ -80,6 +80,13 @@ public class ViewTests : SceneTest
 		Host.Tilt(0.6f, 0.6f);
 		Host.Run(3);
 		Assert.StartsWith("CameraGyro pos (0.50, 2.50, -12.00)", Line("CameraGyro"));
+		Host.Reset();
+		Build();
+		GameObject.Find("InitScene").SendMessage("activateGyro", true);
+		Host.Run(3);
+		Host.Tilt(0.3f, 0.2f);
+		Host.Run(2);
+		Assert.StartsWith("CameraGyro pos (0.40, 2.27, -12.00)", Line("CameraGyro"));
 	}
 
 	[Fact]
@@ -99,9 +106,17 @@ public class ViewTests : SceneTest
 		Host.Run(1);
 		Assert.InRange(Quaternion.Angle(fanBefore, fan.rotation), 9.9f, 10.1f);
 		Assert.InRange(Quaternion.Angle(signBefore, sign.rotation), 19.9f, 20.1f);
-		Swipe("left");
-		signBefore = sign.rotation;
-		Host.Frame(1 / 30f);
-		Assert.True(Quaternion.Angle(signBefore, sign.rotation) > 3);
+		// A swipe spins the sign faster, then it slows back to its own speed.
+		foreach (string side in new[] { "left", "right" })
+		{
+			Swipe(side);
+			signBefore = sign.rotation;
+			Host.Frame(1 / 30f);
+			Assert.True(Quaternion.Angle(signBefore, sign.rotation) > 3);
+			Host.Run(5);
+			signBefore = sign.rotation;
+			Host.Run(1);
+			Assert.InRange(Quaternion.Angle(signBefore, sign.rotation), 19.9f, 20.1f);
+		}
 	}
 }

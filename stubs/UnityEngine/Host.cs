@@ -114,7 +114,7 @@ namespace UnityEngine
 			Input.Clear();
 		}
 
-		// A text picture of the scene: one line an active object, then the GUI boxes drawn.
+		// A text picture of the scene: one line an active object, then the GUI boxes and buttons drawn.
 		public static string Picture()
 		{
 			StringBuilder text = new StringBuilder();

@@ -186,9 +186,10 @@ namespace UnityEngine
 
 	public static class GUI
 	{
-		// True when this frame's mouse press falls in the rect (GUI origin top left).
+		// Drawn like a box; true when this frame's mouse press falls in the rect (GUI origin top left).
 		public static bool Button(Rect position, string text)
 		{
+			Host.boxes.Add("GUI button " + position + " \"" + text + "\"");
 			return Input.GetMouseButtonDown(0) && position.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y));
 		}
 
