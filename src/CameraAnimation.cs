@@ -311,6 +311,11 @@ public class CameraAnimation : MonoBehaviour
             this.checkpointReached = false;
             this.checkpointAngleReached = false;
             this.CurrentGyroTarget = Vector3.zero;
+            if (this.useGyroscope)
+            {
+                this.currentGyroscopeForce = this.gyroscopeForcesList[this.currentCheckpointIndex];
+                this.currentGyroscopeMarge = this.gyroscopeMargesList[this.currentCheckpointIndex];
+            }
             TouchBaseClass[] touchObjects = UnityEngine.Object.FindObjectsOfType(typeof(TouchBaseClass)) as TouchBaseClass[];
             foreach (TouchBaseClass touchBaseClass in touchObjects)
             {
@@ -344,6 +349,11 @@ public class CameraAnimation : MonoBehaviour
             this.checkpointReached = false;
             this.checkpointAngleReached = false;
             this.CurrentGyroTarget = Vector3.zero;
+            if (this.useGyroscope)
+            {
+                this.currentGyroscopeForce = this.gyroscopeForcesList[this.currentCheckpointIndex];
+                this.currentGyroscopeMarge = this.gyroscopeMargesList[this.currentCheckpointIndex];
+            }
             TouchBaseClass[] touchObjects = UnityEngine.Object.FindObjectsOfType(typeof(TouchBaseClass)) as TouchBaseClass[];
             foreach (TouchBaseClass touchBaseClass in touchObjects)
             {
@@ -354,7 +364,7 @@ public class CameraAnimation : MonoBehaviour
 
     public bool isAngleReached(Vector3 angle_)
     {
-        float angle = Vector3.Angle(this.currentCheckpoint.transform.rotation.eulerAngles, angle_);
+        float angle = Quaternion.Angle(this.currentCheckpoint.transform.rotation, Quaternion.Euler(angle_));
         if (angle < this.reachAngle)
         {
             return true;
@@ -366,11 +376,6 @@ public class CameraAnimation : MonoBehaviour
     {
         this.useGyroscope = bool_;
         this.restartCamera();
-        if (this.useGyroscope)
-        {
-            this.currentGyroscopeForce = this.gyroscopeForcesList[this.currentCheckpointIndex];
-            this.currentGyroscopeMarge = this.gyroscopeMargesList[this.currentCheckpointIndex];
-        }
     }
 
     private void SendTouchXY(EventBase e)

@@ -38,6 +38,7 @@ public class CharaBrain : TouchBaseClass {
 			_anim.SetBool("sleep",value == STATE.Sleep);
 			_anim.SetBool("wakeup",value == STATE.Wakeup);
 			_anim.SetBool("attack",value == STATE.Attack);
+			_state = value;
 		}
 	}
 	
@@ -298,7 +299,7 @@ public class CharaBrain : TouchBaseClass {
 	}
 	private void TriggerAttack(EventBase e)
 	{
-		if(brainEventRunning.name != "attack")
+		if(brainEventRunning == null || brainEventRunning.name != "attack")
 		{
 			StopAll();
 			timeBeforeToSleepTimer = 0f;
@@ -311,7 +312,7 @@ public class CharaBrain : TouchBaseClass {
 
 	private void TriggerShake(EventBase e)
 	{
-		if(brainEventRunning.name!="shake")
+		if(brainEventRunning == null || brainEventRunning.name!="shake")
 		{
 			StopAll();
 			timeBeforeToSleepTimer = 0f;
@@ -408,7 +409,7 @@ public class CharaBrain : TouchBaseClass {
 		timeBeforeToSleepTimer = 0f;
 	}
 	private void GotAttention(EventBase e){
-		if (brainEventRunning.name!="attack"){
+		if (brainEventRunning == null || brainEventRunning.name!="attack"){
 			LaunchEyesDilatation(PupilScale.IRIS_NORM);
 		}
 		

@@ -58,7 +58,7 @@ public class ColorChangeCtrl : TouchBaseClass
 			colorLerpReturnNormal = true;
 			red = 0;
 		} else if (!ColorLerp && colorLerpReturnNormal) {
-			if(LerpColor(objectPoolColor[5].r))
+			if(LerpColor(null))
 				return;
 
 			colorLerpReturnNormal = false;
@@ -66,16 +66,19 @@ public class ColorChangeCtrl : TouchBaseClass
 		}
 	}
 
-	private bool LerpColor (float value)
+	// Lerps the pool's red to value, or each object back to its own red when value is null; false once all are there.
+	private bool LerpColor (float? value)
 	{
+		bool lerping = false;
 		for (int i=0; i<objectPool.Length; i++) {
-			if (!Mathf.Approximately (objectPool [5].renderer.sharedMaterial.color.r, value)) {
-				objectPool [i].renderer.material.color = Color.Lerp (objectPool [i].renderer.material.color, new Color (value, objectPoolColor[i].g, objectPoolColor[i].b), Time.deltaTime * 5);
-			} else if (Mathf.Approximately (objectPool [5].renderer.material.color.r, value))
-				return false;
+			float target = value ?? objectPoolColor [i].r;
+			if (!Mathf.Approximately (objectPool [i].renderer.sharedMaterial.color.r, target)) {
+				objectPool [i].renderer.material.color = Color.Lerp (objectPool [i].renderer.material.color, new Color (target, objectPoolColor[i].g, objectPoolColor[i].b), Time.deltaTime * 5);
+				lerping = true;
+			}
 		}
 
-		return true;
+		return lerping;
 	}
 	
 }

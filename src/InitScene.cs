@@ -122,10 +122,10 @@ public class InitScene : MonoBehaviour
 				SingleBehaviour<EventManager>.instance.DispatchEvent("{\"eventName\":\"swipe\",\"eventParam\":{\"Velocity\":9721.7744140625,\"Side\":\"down\"}}");
 			
 			if(GUI.Button(new Rect(0,(int)(Screen.height/9) + 200, 100, 50), "double touch"))
-				SingleBehaviour<EventManager>.instance.DispatchEvent("{\"eventName\":\"touch_double\",\"eventParam\":{\"y\":-0.2889847,\"x\":-9.92659}}}");
+				SingleBehaviour<EventManager>.instance.DispatchEvent("{\"eventName\":\"touch_double\",\"eventParam\":{\"y\":-0.2889847,\"x\":-9.92659}}");
 
 			if(GUI.Button(new Rect(0,(int)(Screen.height/9) + 250, 100, 50), "touch start"))
-				SingleBehaviour<EventManager>.instance.DispatchEvent("{\"eventName\":\"touch_start\",\"eventParam\":{\"y\":1,\"x\":-2}}}");
+				SingleBehaviour<EventManager>.instance.DispatchEvent("{\"eventName\":\"touch_start\",\"eventParam\":{\"y\":1,\"x\":-2}}");
 		}
 
 		if (!isLauncher)
@@ -326,9 +326,9 @@ public class InitScene : MonoBehaviour
 		
 		if (ambientCurrent == 0) {
 			if (hour > 7 && hour < 20) {
-				setAmbient(0);
+				if (ambientActive != 0) setAmbient(0);
 			}else{
-				setAmbient(1);
+				if (ambientActive != 1) setAmbient(1);
 			}
 		}
 	}
@@ -448,7 +448,7 @@ public class InitScene : MonoBehaviour
 	
 	private void applyTextureBoard(string prefix_, GameObject[] boardArray_, int defaultVal_board, int defaultVal_grip) {
 		int texture					= getPrefInt("wallpaper_skate_grip_texture" + prefix_, defaultVal_grip);
-		if (texture <= SkateTextureArray.Length - 1) {
+		if (texture <= SkateBoardTextureArray.Length - 1) {
 			ApplyTextureOn(boardArray_[0], SkateBoardTextureArray[texture], 0);
 			ApplyTextureOn(boardArray_[1], SkateBoardTextureArray[texture], 1);
 			ApplyTextureOn(boardArray_[2], SkateBoardTextureArray[texture], 0);
@@ -625,7 +625,7 @@ public class InitScene : MonoBehaviour
 	private string messageWaitingText(int num){
 		string lang = Application.systemLanguage.ToString();
 		
-		if (lang.ToLower().Contains("es")) {
+		if (lang == "Spanish") {
 			if (num == 0) {
 				return "YUsted tiene ningún mensaje! Disfruta de tu día!";
 			}else if (num == 1) {
@@ -633,7 +633,7 @@ public class InitScene : MonoBehaviour
 			}else{
 				return "Has "+num+" de mensajes de texto en espera!";
 			}
-		}else if (lang.ToLower().Contains("pt")) {
+		}else if (lang == "Portuguese") {
 			if (num == 0) {
 				return "Você não tem nenhuma mensagem! Aproveite o seu dia!";
 			}else if (num == 1) {
@@ -641,7 +641,7 @@ public class InitScene : MonoBehaviour
 			}else{
 				return "Você "+num+" mensagens de texto em espera.";
 			}
-		}else if (lang.ToLower().Contains("it")) {
+		}else if (lang == "Italian") {
 			if (num == 0) {
 				return "Non ci sono messaggi! Godetevi il vostro giorno!";
 			}else if (num == 1) {
@@ -649,7 +649,7 @@ public class InitScene : MonoBehaviour
 			}else{
 				return "Avete  "+num+" messaggi di testo attesa.";
 			}
-		}else if (lang.ToLower().Contains("fr")) {
+		}else if (lang == "French") {
 			if (num == 0) {
 				return "Vous n'avez pas de messages!";
 			}else if (num == 1) {

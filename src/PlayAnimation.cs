@@ -19,7 +19,7 @@ public class PlayAnimation : MonoBehaviour
 				Debug.DrawRay (ray.origin, hit.point);
 			}
 			if (hit.collider != null)
-				Destroy (GameObject.Find (hit.collider.gameObject.name));
+				Destroy (hit.collider.gameObject);
 		}
                 
 	}

@@ -217,7 +217,7 @@ public  class PlayOnClick : TouchBaseClass
 			{
 				state.time = 0f;
 				state.speed = 0;
-				animation.Play();
+				animation_.Play();
 				already=false;
 			}
 			else{

@@ -13,7 +13,7 @@ public class RotateAnimation : MonoBehaviour
 	void Awake ()
 	{	
 		defaultAngle=transform.rotation;
-		currentAngle = new Vector3(defaultAngle.x,defaultAngle.y,defaultAngle.z);
+		currentAngle = Vector3.zero;
 	}
 	
 	void Start ()
@@ -23,7 +23,7 @@ public class RotateAnimation : MonoBehaviour
 	
 	void SwipeCmd (EventBase e)
 	{
-		if (SwipeVelocity < 7 && SwipeVelocity > -7 && e.GetParamValue<string> ("Side", string.Empty) != "down" && swipeIsAllow) {
+		if (SwipeVelocity < 7 && SwipeVelocity > -7 && e.GetParamValue<string> ("Side", string.Empty) != "down" && e.GetParamValue<string> ("Side", string.Empty) != "up" && swipeIsAllow) {
 			
 			SwipeVelocity -= e.GetParamValue<float> ("Velocity", 1) / 1000;
 			SwipeDirection = e.GetParamValue<string> ("Side", string.Empty);

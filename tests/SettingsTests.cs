@@ -31,6 +31,13 @@ public class SettingsTests : SceneTest
 		Assert.NotNull(Line("Lamp0"));
 		Assert.Contains("GUI box (x:0, y:0, width:480, height:800) \"\" background", Host.Picture());
 		Assert.StartsWith("CameraRig pos (0.00, 5.00, -14.00) rot (15.00, 0.00, 0.00)", Line("CameraRig"));
+		// The automatic ambient leaves its scene running from frame to frame.
+		Host.Reset();
+		Build("wallpaper_ambient", "0");
+		GameObject ambient = GameObject.Find("AmbientScene" + GameObject.Find("InitScene").GetComponent<InitScene>().GetActiveAmbient());
+		ambient.AddComponent<RotateAnimation>().speedRotation = 20;
+		Host.Run(1);
+		Assert.InRange(Quaternion.Angle(Quaternion.identity, ambient.transform.rotation), 19.9f, 20.1f);
 	}
 
 	[Fact]

@@ -45,14 +45,26 @@ public class TouchTests : SceneTest
 		Touch("touch_start", 96, 342);
 		Assert.Contains("_Color=RGBA(0.500, 0.200, 0.200", RunUntil("ColorPool5", "RGBA(0.500", 5));
 		Assert.Contains("_Color=RGBA(0.200, 0.200, 0.200", RunUntil("ColorPool5", "RGBA(0.200", 5));
+		// A smaller pool, each object back to its own red.
+		ColorChangeCtrl colors = GameObject.Find("ColorChangeCtrl").GetComponent<ColorChangeCtrl>();
+		colors.objectPool = new[] { GameObject.Find("ColorPool0"), GameObject.Find("ColorPool1") };
+		colors.objectPool[0].renderer.material.color = new Color(0.5f, 0.2f, 0.2f);
+		colors.objectPool[1].renderer.material.color = new Color(0.1f, 0.2f, 0.2f);
+		colors.SendMessage("Awake");
+		Touch("touch_start", 96, 342);
+		Assert.Contains("_Color=RGBA(0.500, 0.200, 0.200", RunUntil("ColorPool1", "RGBA(0.500", 5));
+		Assert.Contains("_Color=RGBA(0.100, 0.200, 0.200", RunUntil("ColorPool1", "RGBA(0.100", 5));
+		Assert.Contains("_Color=RGBA(0.500, 0.200, 0.200", Line("ColorPool0"));
 	}
 
 	[Fact]
 	public void AClickWithinTenUnitsRemovesWhatItHits()
 	{
 		Build();
+		// The object hit goes, not another of the same name.
+		GameObject.Find("Rotate").name = "Bubble";
 		Click(110, 573);
-		Assert.Null(Line("Bubble"));
+		Assert.StartsWith("Bubble pos (3.00, 6.00, 5.00)", Line("Bubble"));
 		Click(384, 285);
 		Assert.NotNull(Line("PlayOnClick"));
 		Assert.Equal(0, Host.errors);
@@ -100,6 +112,12 @@ public class TouchTests : SceneTest
 		Assert.Contains("animator [attack]", Line("CharaBrain"));
 		Assert.Contains("_Scale=1.50", Line("CatEye1"));
 		Assert.Contains("_Scale=60.00", RunUntil("CatEye1", "_Scale=60.00", 5));
+		// Another cat event in the same frame.
+		foreach (string name in new[] { "cat_attention", "repeated_touch", "shake" }) {
+			SingleBehaviour<EventManager>.instance.DispatchEvent("{\"eventName\":\"cat_stand\"}");
+			Send("{\"eventName\":\"" + name + "\"}");
+		}
+		Assert.Contains("animator [shake]", Line("CharaBrain"));
 	}
 
 	[Fact]

@@ -80,6 +80,13 @@ public class ViewTests : SceneTest
 		Host.Tilt(0.6f, 0.6f);
 		Host.Run(3);
 		Assert.StartsWith("CameraGyro pos (0.50, 2.50, -12.00)", Line("CameraGyro"));
+		// Each checkpoint has its own margin.
+		GameObject.Find("CameraAnimation").GetComponent<CameraAnimation>().gyroscopeMargesList[1] = 1;
+		Swipe("left");
+		Host.Run(3);
+		Host.Tilt(0, 0);
+		Host.Run(3);
+		Assert.StartsWith("CameraGyro pos (9.20, 1.20, -12.00)", Line("CameraGyro"));
 		Host.Reset();
 		Build();
 		GameObject.Find("InitScene").SendMessage("activateGyro", true);
@@ -118,5 +125,16 @@ public class ViewTests : SceneTest
 			Host.Run(1);
 			Assert.InRange(Quaternion.Angle(signBefore, sign.rotation), 19.9f, 20.1f);
 		}
+		// An upward swipe leaves the sign as it is, and a tilted sign turns about its own axis.
+		Swipe("up");
+		signBefore = sign.rotation;
+		Host.Run(1);
+		Assert.InRange(Quaternion.Angle(signBefore, sign.rotation), 19.9f, 20.1f);
+		GameObject tilted = new GameObject("Tilted");
+		tilted.transform.rotation = Quaternion.Euler(30, 0, 0);
+		tilted.AddComponent<RotateAnimation>().speedRotation = 20;
+		Vector3 axis = tilted.transform.rotation * Vector3.up;
+		Host.Run(1);
+		Assert.True(Vector3.Angle(axis, tilted.transform.rotation * Vector3.up) < 0.1f);
 	}
 }
