@@ -15,7 +15,7 @@ public class SkateAnimation : TouchBaseClass {
     /// </summary>
     public int testTouch = -1;
     private float stateCountDown;
-    private float stateCOuntDuration = 0.2f;
+    private float stateCountDuration = 0.2f;
 
     public string[] animsSwipe;
     public string[] animsRampe;
@@ -77,31 +77,29 @@ public class SkateAnimation : TouchBaseClass {
     }
 
     void Update(){
-        // The board-type preference is held in wheelIndex, but it is stored in valueBoardTemp and
-        // passed to ChangeSkate as the board index. boardIndex likewise carries the wheel type.
-        int wheelIndex = getPrefInt("wallpaper_board_type" + eventPrefix, this.valueBoard);
-        int boardIndex = getPrefInt("wallpaper_wheel_type" + eventPrefix, this.valueWheels);
+        int boardIndex = getPrefInt("wallpaper_board_type" + eventPrefix, this.valueBoard);
+        int wheelIndex = getPrefInt("wallpaper_wheel_type" + eventPrefix, this.valueWheels);
         int wheelTextureIndex = getPrefInt("wallpaper_wheel_texture" + eventPrefix, this.valueWheelsTexture);
         
         // The truck flag is a string compared with "true". When it is off, the trucks take
         // truckDefaultColor whatever colour is saved.
         bool isCustomTruck = getPrefBool("wallpaper_trick_custom_active" + eventPrefix, this.valueIsTruckColor);
         
-        Color colorTrick = truckDefaultColor;
+        Color colorTruck = truckDefaultColor;
         if(isCustomTruck){
-            colorTrick = getPrefColor("wallpaper_trick_color" + eventPrefix,colorTrick);
+            colorTruck = getPrefColor("wallpaper_trick_color" + eventPrefix,colorTruck);
         }
 
         Color colorWheel = getPrefColor("wallpaper_wheel_color" + eventPrefix,wheelDefaultColor);
 
         // Any change in an index or in a colour channel triggers one rebuild. When nothing
         // changed, nothing is reapplied that frame.
-        if(wheelIndex != valueBoardTemp || boardIndex != valueWheelsTemp || wheelTextureIndex != valueWheelsTextureTemp || !colorTrick.Equals(valueTruckTemp) || !valueWheelColorTemp.Equals(colorWheel)){
+        if(boardIndex != valueBoardTemp || wheelIndex != valueWheelsTemp || wheelTextureIndex != valueWheelsTextureTemp || !colorTruck.Equals(valueTruckTemp) || !valueWheelColorTemp.Equals(colorWheel)){
 
-            valueBoardTemp = wheelIndex;
-            valueWheelsTemp = boardIndex;
+            valueBoardTemp = boardIndex;
+            valueWheelsTemp = wheelIndex;
             valueWheelsTextureTemp = wheelTextureIndex;
-            valueTruckTemp = colorTrick;
+            valueTruckTemp = colorTruck;
             valueWheelColorTemp = colorWheel;
             
             ChangeSkate(valueBoardTemp,valueWheelsTemp,valueWheelsTextureTemp,valueTruckTemp,valueWheelColorTemp);
@@ -131,7 +129,7 @@ public class SkateAnimation : TouchBaseClass {
             case 8: animation.Play("Tranche");
             break;
         }
-        stateCountDown = stateCOuntDuration;
+        stateCountDown = stateCountDuration;
     }
     
     public void ChangeSkate(int boardIndex_,int wheelIndex_,int wheelTextureIndex_,Color color_,Color colorWheel_){
@@ -188,8 +186,7 @@ public class SkateAnimation : TouchBaseClass {
     /// </summary>
     private Color getPrefColor(string pNameParam, Color pDefaultValue){
         if (PlayerPrefs.HasKey(pNameParam)){
-            Color cooolor = HexToRGB(PlayerPrefs.GetString(pNameParam).Substring(1));
-            return cooolor;
+            return HexToRGB(PlayerPrefs.GetString(pNameParam).Substring(1));
         }
         return pDefaultValue;
     }
@@ -243,19 +240,16 @@ public class SkateAnimation : TouchBaseClass {
     /// 8*16)/255 ≈ 0.502 and b = 0.
     /// </summary>
     public static Color HexToRGB(string color) {
-        float r = (((float)HexToInt(color[1]) + (float)HexToInt(color[0])*16.0f) / 255.0f);
-        float g = (((float)HexToInt(color[3]) + (float)HexToInt(color[2])*16.0f) / 255.0f);
-        float b = (((float)HexToInt(color[5]) + (float)HexToInt(color[4])*16.0f) / 255.0f);
+        float r = (HexToInt(color[1]) + HexToInt(color[0])*16.0f) / 255.0f;
+        float g = (HexToInt(color[3]) + HexToInt(color[2])*16.0f) / 255.0f;
+        float b = (HexToInt(color[5]) + HexToInt(color[4])*16.0f) / 255.0f;
         
-        Color tempharu;
-        tempharu = new Color();
-        Color theColor = tempharu;
+        Color theColor = new Color();
         theColor.r = r;
         theColor.g = g;
         theColor.b = b;
         theColor.a = 1;
-        tempharu = theColor;
-        return tempharu;
+        return theColor;
     }
     
     private static int HexToInt(char hexChar) {
