@@ -71,9 +71,9 @@ public class CameraAnimation : MonoBehaviour
         this.eventDoubleTouchName = SingleBehaviour<EventManager>.instance.EVENT_LIST["double_touch"];
         this.eventTouchStartName = SingleBehaviour<EventManager>.instance.EVENT_LIST["touch_start"];
         this.eventTouchEndName = SingleBehaviour<EventManager>.instance.EVENT_LIST["touch_end"];
-        SingleBehaviour<EventManager>.instance.RegisterHandler(SingleBehaviour<EventManager>.instance.EVENT_LIST["swipe"], new Action<EventBase>(this.ChangeTargetExt));
-        SingleBehaviour<EventManager>.instance.RegisterHandler(this.eventTouchStartName, new Action<EventBase>(this.SendTouchXY));
-        SingleBehaviour<EventManager>.instance.RegisterHandler(this.eventDoubleTouchName, new Action<EventBase>(this.SendTouchXY));
+        SingleBehaviour<EventManager>.instance.RegisterHandler(SingleBehaviour<EventManager>.instance.EVENT_LIST["swipe"], this.ChangeTargetExt);
+        SingleBehaviour<EventManager>.instance.RegisterHandler(this.eventTouchStartName, this.SendTouchXY);
+        SingleBehaviour<EventManager>.instance.RegisterHandler(this.eventDoubleTouchName, this.SendTouchXY);
         foreach (GameObject eye in this.eyes)
         {
             if (eye.activeSelf)
@@ -99,8 +99,8 @@ public class CameraAnimation : MonoBehaviour
         {
             this.currentGyroscopeForce = this.gyroscopeForcesList[this.currentCheckpointIndex];
             this.currentGyroscopeMarge = this.gyroscopeMargesList[this.currentCheckpointIndex];
-            this.tempInputAccelerationX = (float)Math.Round((double)Input.acceleration.x, 3);
-            this.tempInputAccelerationY = (float)Math.Round((double)Input.acceleration.y, 3);
+            this.tempInputAccelerationX = (float)Math.Round(Input.acceleration.x, 3);
+            this.tempInputAccelerationY = (float)Math.Round(Input.acceleration.y, 3);
         }
         if (this.eyesLookAtItem != null)
         {
@@ -181,15 +181,15 @@ public class CameraAnimation : MonoBehaviour
             float minX = Vector3.zero.x - this.currentGyroscopeMarge;
             float maxY = Vector3.zero.y + this.currentGyroscopeMarge;
             float minY = Vector3.zero.y - this.currentGyroscopeMarge;
-            float accelY = (float)Math.Round((double)Input.acceleration.y, 2);
-            float accelX = (float)Math.Round((double)Input.acceleration.x, 2);
+            float accelY = (float)Math.Round(Input.acceleration.y, 2);
+            float accelX = (float)Math.Round(Input.acceleration.x, 2);
             if (!this.firstValueGyro)
             {
-                if (Math.Pow((double)(accelX - this.tempInputAccelerationX), 2.0) < Math.Pow((double)this.angleSensitivity, 2.0))
+                if (Math.Pow(accelX - this.tempInputAccelerationX, 2.0) < Math.Pow(this.angleSensitivity, 2.0))
                 {
                     accelX = this.tempInputAccelerationX;
                 }
-                if (Math.Pow((double)(accelY - this.tempInputAccelerationY), 2.0) < Math.Pow((double)this.angleSensitivity, 2.0))
+                if (Math.Pow(accelY - this.tempInputAccelerationY, 2.0) < Math.Pow(this.angleSensitivity, 2.0))
                 {
                     accelY = this.tempInputAccelerationY;
                 }
@@ -252,14 +252,14 @@ public class CameraAnimation : MonoBehaviour
     {
         string text;
         e.TryGetParamValue<string>("Side", out text);
-        if (!(text == "down") && !(text == "up"))
+        if (text != "down" && text != "up")
         {
             if (text == "left")
             {
                 this.ChangeTarget(true);
                 return;
             }
-            if (!(text == "right"))
+            if (text != "right")
             {
                 return;
             }
@@ -380,18 +380,18 @@ public class CameraAnimation : MonoBehaviour
 
     private void SendTouchXY(EventBase e)
     {
-        ButtonsGUI buttons = base.gameObject.GetComponent<ButtonsGUI>();
+        ButtonsGUI buttons = this.gameObject.GetComponent<ButtonsGUI>();
         if (buttons != null)
         {
             buttons.TriggerButton(e);
         }
         float touchX = e.GetParamValue<float>("x", 0f);
         float touchY = e.GetParamValue<float>("y", 0f);
-        Vector3 screenPoint = new Vector3(touchX, (float)Screen.height - touchY, 0f);
+        Vector3 screenPoint = new Vector3(touchX, Screen.height - touchY, 0f);
         this.CamIdleTimer = 0f;
         if (this.eyesLookAtItem != null)
         {
-            this.targetLookAt = new Vector3(((touchX - (float)(Screen.width / 2)) * this.eyesPower), ((float)(Screen.height / 2) - touchY) * this.eyesPower, this.eyesLookAtItem.transform.localPosition.z);
+            this.targetLookAt = new Vector3((touchX - Screen.width / 2) * this.eyesPower, (Screen.height / 2 - touchY) * this.eyesPower, this.eyesLookAtItem.transform.localPosition.z);
         }
         SingleBehaviour<EventManager>.instance.DispatchEvent("{\"eventName\":\"cat_attention\"}");
         if (this.numtTouchTime > 0f && e.EventName.ToLower() == this.eventDoubleTouchName.ToLower())
