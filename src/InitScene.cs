@@ -94,7 +94,7 @@ public class InitScene : MonoBehaviour
 	public Color[] ambientColors;
 	public float[] fogDensities; 
 	
-	private int YourlightmapNumber = 4;
+	private int lightmapCount = 4;
 	
 	private bool firstMemoryLaunch = true;
 	private bool lowMemory = false;
@@ -112,19 +112,19 @@ public class InitScene : MonoBehaviour
 		{
 			if(GUI.Button(new Rect(0, 0, 300, 100), "PLAY PLAYER PREF")) { LoadPlayerPref(); }
 			
-			if(GUI.Button(new Rect(0,(int)(Screen.height/9) + 50, 100, 50), "swipe RIGHT"))
+			if(GUI.Button(new Rect(0,Screen.height/9 + 50, 100, 50), "swipe RIGHT"))
 				SingleBehaviour<EventManager>.instance.DispatchEvent("{\"eventName\":\"swipe\",\"eventParam\":{\"Velocity\":9721.7744140625,\"Side\":\"right\"}}");
 			
-			if(GUI.Button(new Rect(0,(int)(Screen.height/9) + 100, 100, 50), "swipe Left"))
+			if(GUI.Button(new Rect(0,Screen.height/9 + 100, 100, 50), "swipe Left"))
 				SingleBehaviour<EventManager>.instance.DispatchEvent("{\"eventName\":\"swipe\",\"eventParam\":{\"Velocity\":-9721.7744140625,\"Side\":\"left\"}}");
 			
-			if(GUI.Button(new Rect(0,(int)(Screen.height/9) + 150, 100, 50), "swipe down"))
+			if(GUI.Button(new Rect(0,Screen.height/9 + 150, 100, 50), "swipe down"))
 				SingleBehaviour<EventManager>.instance.DispatchEvent("{\"eventName\":\"swipe\",\"eventParam\":{\"Velocity\":9721.7744140625,\"Side\":\"down\"}}");
 			
-			if(GUI.Button(new Rect(0,(int)(Screen.height/9) + 200, 100, 50), "double touch"))
+			if(GUI.Button(new Rect(0,Screen.height/9 + 200, 100, 50), "double touch"))
 				SingleBehaviour<EventManager>.instance.DispatchEvent("{\"eventName\":\"touch_double\",\"eventParam\":{\"y\":-0.2889847,\"x\":-9.92659}}");
 
-			if(GUI.Button(new Rect(0,(int)(Screen.height/9) + 250, 100, 50), "touch start"))
+			if(GUI.Button(new Rect(0,Screen.height/9 + 250, 100, 50), "touch start"))
 				SingleBehaviour<EventManager>.instance.DispatchEvent("{\"eventName\":\"touch_start\",\"eventParam\":{\"y\":1,\"x\":-2}}");
 		}
 
@@ -158,7 +158,7 @@ public class InitScene : MonoBehaviour
 			
             case 2: 
 				ApplyVisibilityOnObject(holoText_, false);
-				ApplyVisibilityOnObject(holoImage_, (image.Length > 0) ? true : false);
+				ApplyVisibilityOnObject(holoImage_, image.Length > 0);
                 if (holoClock_ != null) ApplyVisibilityOnObject(holoClock_, false);
 				break;
 
@@ -178,7 +178,7 @@ public class InitScene : MonoBehaviour
 		ambientActive	= index_;
 	}
 	
-	public void setColorOnpArticles(GameObject object_, Color color_)
+	public void setColorOnParticles(GameObject object_, Color color_)
 	{
 		var pSysTmp	= object_.GetComponent<ParticleSystem>();
 		if (pSysTmp != null) pSysTmp.startColor = color_;
@@ -190,8 +190,7 @@ public class InitScene : MonoBehaviour
         for(int y = 0; y < texture_black.height; ++y)
             for(int x = 0; x < texture_black.width; ++x)
             {
-                Color color = Color.black;
-                texture_black.SetPixel(x, y, color);
+                texture_black.SetPixel(x, y, Color.black);
             }
         texture_black.Apply();
 		
@@ -244,8 +243,7 @@ public class InitScene : MonoBehaviour
 	
 	private Color getPrefColor(string pNameParam, Color pDefaultValue) {
 		if (PlayerPrefs.HasKey(pNameParam)) {
-				Color tmp = HexToRGB(PlayerPrefs.GetString(pNameParam).Substring(1));
-			return tmp;
+			return HexToRGB(PlayerPrefs.GetString(pNameParam).Substring(1));
 		}
 		return pDefaultValue;
 	}
@@ -307,11 +305,11 @@ public class InitScene : MonoBehaviour
 
 	private void InitLightmaps(string nameMap)
 	{
-		LightmapData[] lightmapData		= new LightmapData[YourlightmapNumber];
-		for (int i = 0; i < YourlightmapNumber; i++)
+		LightmapData[] lightmapData		= new LightmapData[lightmapCount];
+		for (int i = 0; i < lightmapCount; i++)
 			lightmapData[i]				= new LightmapData();
 		
-		for (int i = 0; i < YourlightmapNumber; i++) {
+		for (int i = 0; i < lightmapCount; i++) {
 			lightmapData[i].lightmapFar		= Resources.Load("LibertyIsland_" + nameMap + "/LightmapFar-" + i.ToString(), typeof(Texture2D)) as Texture2D;
 			lightmapData[i].lightmapNear	= Resources.Load("LibertyIsland_" + nameMap + "/LightmapNear-" + i.ToString(), typeof(Texture2D)) as Texture2D;
 		}
@@ -341,10 +339,10 @@ public class InitScene : MonoBehaviour
 		if (PlayerPrefs.HasKey("wallpaper_islauncher")) { isLauncher_str = PlayerPrefs.GetString("wallpaper_islauncher"); }
 		if (isLauncher_str == "true") { isLauncher	= true; } else { isLauncher	= false; }
 		
-		int camera				= getPrefInt("wallpaper_camera_set", cameraSet);
+		int camSet				= getPrefInt("wallpaper_camera_set", cameraSet);
 		GameObject mainCamera	= GameObject.FindGameObjectWithTag("MainCamera");
 		var cameraAnimationTmp	= (CameraAnimation) mainCamera.GetComponent(typeof(CameraAnimation));
-		cameraAnimationTmp.ChangeCamSet(camera);
+		cameraAnimationTmp.ChangeCamSet(camSet);
 		
 		bool bool_				= getPrefBool("wallpaper_is_spray", isSpray);
 		EnableAll(Spray, bool_);
@@ -574,9 +572,9 @@ public class InitScene : MonoBehaviour
 		
 	public static Color HexToRGB(string color){
       
-		float r = (((HexToInt (color[1]) + (HexToInt (color[0]) * 16))) / 255.0f);
-		float g = (((HexToInt (color[3]) + (HexToInt (color[2]) * 16))) / 255.0f);
-		float b = (((HexToInt (color[5]) + (HexToInt (color[4]) * 16))) / 255.0f);
+		float r = (HexToInt (color[1]) + HexToInt (color[0]) * 16) / 255.0f;
+		float g = (HexToInt (color[3]) + HexToInt (color[2]) * 16) / 255.0f;
+		float b = (HexToInt (color[5]) + HexToInt (color[4]) * 16) / 255.0f;
 
 		Color tmp = new Color();
 		tmp.r = r; tmp.g = g; tmp.b = b; tmp.a = 1;
