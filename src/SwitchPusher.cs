@@ -30,7 +30,7 @@ public class SwitchPusher : TouchBaseClass {
     /// Last ambient value read from InitScene. 0 makes EnableTexture use the ByDay flags; any other
     /// value makes it use the ByNight flags.
     /// </summary>
-    private int isDay = 0;
+    private int lastAmbient = 0;
 
     private InitScene initscene;
 
@@ -81,7 +81,7 @@ public class SwitchPusher : TouchBaseClass {
         int i = 0;
         if (isActive_) {
             foreach(GameObject go in objectTextured){
-                if(isDay == 0){
+                if(lastAmbient == 0){
                     if((i == 0 && object1ActiveByDay) || (i == 1 && object2ActiveByDay))
                         ApplyMaterialTo(go,matGlow);
                 }else{
@@ -92,7 +92,7 @@ public class SwitchPusher : TouchBaseClass {
             }
         }else{
             foreach(GameObject go in objectTextured){
-                if(isDay == 0){
+                if(lastAmbient == 0){
                     if((i == 0 && object1ActiveByDay) || (i == 1 && object2ActiveByDay))
                         ApplyMaterialTo(go,matDark);
                 }else{
@@ -113,14 +113,14 @@ public class SwitchPusher : TouchBaseClass {
     public void TestAmbientChange(){
         int tempAmbient = initscene.GetActiveAmbient();
 
-        if (tempAmbient != isDay){
+        if (tempAmbient != lastAmbient){
             Debug.Log("############## ReloadEvent " + gameObject.name + " ################");
             Debug.Log("tempAmbient= " + tempAmbient);
-            Debug.Log("isDay= " + isDay);
+            Debug.Log("lastAmbient= " + lastAmbient);
             Debug.Log("---> Changing !!");
             
-            // isDay is written only after EnableTexture runs, so the material pass in this block
-            // still picks the flags of the previous ambient.
+            // lastAmbient is written only after EnableTexture runs, so the material pass in this
+            // block still picks the flags of the previous ambient.
             if(tempAmbient <= 0){
                 isActive = false;
                 EnableAll(listObjects,isActive);
@@ -135,7 +135,7 @@ public class SwitchPusher : TouchBaseClass {
                 }
             }
             
-            isDay = tempAmbient;
+            lastAmbient = tempAmbient;
         }
         
     }
