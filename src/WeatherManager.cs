@@ -30,7 +30,7 @@ public class WeatherManager : MonoBehaviour {
     /// <summary>
     /// Last parsed response, replaced on every successful request.
     /// </summary>
-    public Dictionary<string,object> WeatherDictionnary2;
+    public Dictionary<string,object> WeatherDictionary;
 
     private bool isWeatherAuto;
 
@@ -151,11 +151,11 @@ public class WeatherManager : MonoBehaviour {
         // check for errors
         if (www.error == null){
             Debug.Log("HTTP DATA= " + www.data);
-            WeatherDictionnary2 = JsonReader.Deserialize(www.data,typeof(Dictionary<string,object>)) as Dictionary<string,object>;
+            WeatherDictionary = JsonReader.Deserialize(www.data,typeof(Dictionary<string,object>)) as Dictionary<string,object>;
             object objectValue;
             // The "weather" entry is read as an array whose items are dictionaries, each with an
             // "id" condition code.
-            bool isData = WeatherDictionnary2.TryGetValue("weather", out objectValue);
+            bool isData = WeatherDictionary.TryGetValue("weather", out objectValue);
             
             if (isData) {
                 object[] subObject = objectValue as object[];
