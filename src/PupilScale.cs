@@ -45,7 +45,7 @@ public class PupilScale : MonoBehaviour
 		irisState = e.GetParamValue<int> ("State", IRIS_OPEN);
 	}
 
-	private float easyOut (float t, float b, float c, float d)
+	private float easeOut (float t, float b, float c, float d)
 	{
 		return c * (-Mathf.Pow (2, -10 * t / d) + 1) + b;
 	}

@@ -33,42 +33,42 @@ public class RotationConstraint_bak : MonoBehaviour {
         
         // Each component defaults to this object's own value. An enabled axis takes the target and
         // constraint values instead, with x scaled by coefForce and y negated and scaled. Example:
-        // with coefForce 0.5, a target.rotation.y of 0.4 gives ptvy -0.2.
-        float ptvx = transform.rotation.x;
-        float ptcx = transform.rotation.x;
+        // with coefForce 0.5, a target.rotation.y of 0.4 gives targetY -0.2.
+        float targetX = transform.rotation.x;
+        float constraintX = transform.rotation.x;
 
-        float ptvy = transform.rotation.y;
-        float ptcy = transform.rotation.y;
+        float targetY = transform.rotation.y;
+        float constraintY = transform.rotation.y;
 
-        float ptvz = transform.rotation.z;
-        float ptcz = transform.rotation.z;
+        float targetZ = transform.rotation.z;
+        float constraintZ = transform.rotation.z;
 
-        float ptvw = transform.rotation.w;
-        float ptcw = transform.rotation.w;
+        float targetW = transform.rotation.w;
+        float constraintW = transform.rotation.w;
 
         if(xActive){
-            ptvx = target.rotation.x * coefForce;
-            ptcx = constraint.rotation.x * coefForce;
+            targetX = target.rotation.x * coefForce;
+            constraintX = constraint.rotation.x * coefForce;
         }
 
         if(yActive){
-            ptvy = -target.rotation.y * coefForce;
-            ptcy = -constraint.rotation.y * coefForce;
+            targetY = -target.rotation.y * coefForce;
+            constraintY = -constraint.rotation.y * coefForce;
         }
 
         if(zActive){
-            ptvz = target.rotation.z;
-            ptcz = constraint.rotation.z;
+            targetZ = target.rotation.z;
+            constraintZ = constraint.rotation.z;
         }
 
         if(wActive){
-            ptvw = target.rotation.w;
-            ptcw = constraint.rotation.w;
+            targetW = target.rotation.w;
+            constraintW = constraint.rotation.w;
         }
         
 
-        Quaternion targetRota = new Quaternion(ptvx,ptvy,ptvz,ptvw);
-        Quaternion constraintRota = new Quaternion(ptcx,ptcy,ptcz,ptcw);
+        Quaternion targetRota = new Quaternion(targetX,targetY,targetZ,targetW);
+        Quaternion constraintRota = new Quaternion(constraintX,constraintY,constraintZ,constraintW);
 
         // With limitAngle left at 0, only matching quaternions take the first branch. Otherwise
         // the full, unscaled constraint rotation is followed at dampingLow.
