@@ -34,13 +34,13 @@ public class Clock : MonoBehaviour {
 	void Update () {
 		time.Update();
 		if(UseSeconds){
-			Quaternion newSeconde = Quaternion.Euler (RotateByAxe (secondsAxe, -time.second * 6));
-			seconds.localRotation = newSeconde;
+			Quaternion newSeconds = Quaternion.Euler (RotateByAxe (secondsAxe, -time.second * 6));
+			seconds.localRotation = newSeconds;
 		}
 		Quaternion newMinutes = Quaternion.Euler(RotateByAxe(minutesAxe,-time.minute * 6));
 			minutes.localRotation = newMinutes;
 			
-			Quaternion newHours = Quaternion.Euler (RotateByAxe (hoursAxe, -time.minutes24 * (6 * 5.0f) / 60));;
+			Quaternion newHours = Quaternion.Euler (RotateByAxe (hoursAxe, -time.minutes24 * (6 * 5.0f) / 60));
 			hours.localRotation = newHours;
 		
 	}

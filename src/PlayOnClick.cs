@@ -149,7 +149,7 @@ public  class PlayOnClick : TouchBaseClass
 				if(animationWorkOnce){already=true;}
 
 				isPlaying=true;
-				timeLeft = timeRemaining;;
+				timeLeft = timeRemaining;
 				timeElapsed = true;
 			}
 
@@ -168,11 +168,11 @@ public  class PlayOnClick : TouchBaseClass
 				if(ps!=null){ps.Play ();}
 			}
 			
-			foreach (GameObject obj in stuffToAnimate){obj.animation.Rewind ();obj.animation.Play ("Asteroid_Animation");};
+			foreach (GameObject obj in stuffToAnimate){obj.animation.Rewind ();obj.animation.Play ("Asteroid_Animation");}
 			if(stuffToDisappear!=null){stuffToDisappear.transform.renderer.enabled=false;}
 			if(animationWorkOnce){already=true;}
 
-			timeLeft = timeRemaining;;
+			timeLeft = timeRemaining;
 			timeElapsed = true;
 			
 			isPlaying=true;
